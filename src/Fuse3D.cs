@@ -31,6 +31,7 @@ public class Fuse3D : MonoBehaviour {
 
   void Update() {
     if (this.isPlay) {
+      this.UpdateTimer();
       this.LifeTimer();
     }
   }

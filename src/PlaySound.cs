@@ -50,9 +50,9 @@ public class PlaySound : MonoBehaviour {
     if (this.canPlay) {
       if (this.soundPlayTime== SoundPlayTime.Spawn) {
         prevPartCnt = GetComponent<ParticleSystem>().particleCount;
-        // In Spawn mode sounds play when the particle count falls below last frame's count. In
-        // Death mode they play when it rises.
-        if (prevPartCnt < _numberOfParticles) {
+        // In Spawn mode sounds play when the particle count rises above last frame's count. In
+        // Death mode they play when it falls.
+        if (prevPartCnt > _numberOfParticles) {
           PlaySounds();
         }
         _numberOfParticles = prevPartCnt;
@@ -60,7 +60,7 @@ public class PlaySound : MonoBehaviour {
 
       if (this.soundPlayTime== SoundPlayTime.Death) {
         prevPartCnt = GetComponent<ParticleSystem>().particleCount;
-        if (prevPartCnt > _numberOfParticles) {
+        if (prevPartCnt < _numberOfParticles) {
           PlaySounds();
         }
         _numberOfParticles = prevPartCnt;
@@ -88,7 +88,7 @@ public class PlaySound : MonoBehaviour {
   }
 
   private void PlaySounds() {
-    // With playOneTime (the default), only the first call plays. Reset does not clear played.
+    // With playOneTime (the default), only the first call plays, until Reset clears played.
     if (!this.played) {
       if ((this.sounds.Length>0) && (ac)) {
         foreach (var item in sounds) {
@@ -102,6 +102,7 @@ public class PlaySound : MonoBehaviour {
   }
 
   public void Reset() {
+    this.played = false;
     this.durationPlayed = false;
     this.timer = 0;
     if (this.duration > 0) {
