@@ -1,0 +1,5 @@
+public enum PetardType {
+  Petard,
+  FireworkOff,
+  FireworkOn
+}

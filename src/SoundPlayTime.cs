@@ -1,0 +1,5 @@
+public enum SoundPlayTime {
+  Spawn,
+  Death,
+  ByTime
+}
