@@ -36,12 +36,10 @@ namespace UnityEngine {
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
       var map = new Dictionary<Object, Object>();
       var clone = Copy(original, null, map);
-      foreach (var component in map.Values.OfType<Component>()) {
-        for (var type = component.GetType(); type != typeof(Component); type = type.BaseType) {
-          foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-            if (field.GetValue(component) is Object value && map.TryGetValue(value, out var copy)) {
-              field.SetValue(component, copy);
-            }
+      foreach (var component in map.Values.OfType<Component>().Where(c => !(c is Transform))) {
+        foreach (var field in Fields(component)) {
+          if (field.GetValue(component) is Object value && map.TryGetValue(value, out var copy)) {
+            field.SetValue(component, copy);
           }
         }
       }
@@ -60,10 +58,8 @@ namespace UnityEngine {
       map[original.transform] = clone.transform;
       foreach (var component in original.components.Where(c => !(c is Transform))) {
         var copy = (Component)Activator.CreateInstance(component.GetType());
-        for (var type = component.GetType(); type != typeof(Component); type = type.BaseType) {
-          foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-            field.SetValue(copy, field.GetValue(component));
-          }
+        foreach (var field in Fields(component)) {
+          field.SetValue(copy, field.GetValue(component));
         }
         if (copy is Behaviour behaviour) {
           behaviour.awoken = behaviour.started = false;
@@ -76,6 +72,15 @@ namespace UnityEngine {
         Copy(child.gameObject, clone.transform, map);
       }
       return clone;
+    }
+
+    /// <summary>The fields of a component's own classes and of Behaviour, not those of Component.</summary>
+    private static IEnumerable<FieldInfo> Fields(Component component) {
+      for (var type = component.GetType(); type != typeof(Component); type = type.BaseType) {
+        foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+          yield return field;
+        }
+      }
     }
   }
 
@@ -140,13 +145,7 @@ namespace UnityEngine {
     }
 
     public T GetComponentInChildren<T>() {
-      var found = this.GetComponent<T>();
-      foreach (var child in this.transform.children) {
-        if (found == null) {
-          found = child.gameObject.GetComponentInChildren<T>();
-        }
-      }
-      return found;
+      return this.transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).Prepend(this.GetComponent<T>()).FirstOrDefault(c => c != null);
     }
 
     public T GetComponentInParent<T>() {
