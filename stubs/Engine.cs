@@ -93,7 +93,7 @@ namespace UnityEngine {
     internal bool keep;
     internal List<Component> components = new List<Component>();
 
-    public GameObject(string name = "GameObject") {
+    public GameObject(string name) {
       this.name = name;
       this.transform = new Transform { gameObject = this };
       this.components.Add(this.transform);

@@ -105,7 +105,7 @@ namespace UnityEngine {
   }
 
   public class AsyncOperation : YieldInstruction {
-    public bool isDone;
+    internal bool isDone;
     internal float left = 1;
 
     internal override bool KeepWaiting() => !this.isDone;
