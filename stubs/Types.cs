@@ -105,10 +105,9 @@ namespace UnityEngine {
   }
 
   public class AsyncOperation : YieldInstruction {
-    internal bool isDone;
     internal float left = 1;
 
-    internal override bool KeepWaiting() => !this.isDone;
+    internal override bool KeepWaiting() => this.left > 0;
   }
 
   public struct LayerMask {
@@ -265,7 +264,6 @@ namespace UnityEngine.SceneManagement {
         foreach (var root in Engine.objects.Where(o => o.transform.parent == null && !o.keep).ToList()) {
           Object.Destroy(root);
         }
-        loading.isDone = true;
         loading = null;
       }
     }
