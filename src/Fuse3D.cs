@@ -18,7 +18,8 @@ public class Fuse3D : MonoBehaviour {
   public LayerMask target;
   public float sphereRadius;
   /// <summary>
-  /// Every spawned Fuse3D is destroyed 5 s after Start, whether or not its effect has played.
+  /// Every spawned Fuse3D is destroyed 5 s after Start, whether or not its effect has played. One
+  /// that has not played it stops its fuse loop first.
   /// </summary>
   private float lifeTime = 5.0f;
 
@@ -39,8 +40,9 @@ public class Fuse3D : MonoBehaviour {
   void OnCollisionEnter(Collision collision) {
     EnemyTower enemy = collision.gameObject.GetComponentInParent<EnemyTower>();
     if (enemy != null) {
-      // Hits count only against the tower or ship that is the parent's current target.
-      if (enemy.Parent.currentTarget == enemy.Num) {
+      // Hits count only against the tower or ship that is the parent's current target, and only
+      // until the fuse's effect has played.
+      if (enemy.Parent.currentTarget == enemy.Num && !this.effectObject.activeSelf) {
         if (enemy.Ship) {
           // Each ship hit costs 5 health and gives 10 points, plus 50 on the killing hit. A ship
           // with 20 health takes 4 hits and yields 4 * 10 + 50 = 90.
@@ -77,6 +79,9 @@ public class Fuse3D : MonoBehaviour {
   private void LifeTimer() {
     this.lifeTime-=Time.deltaTime;
     if (this.lifeTime<0) {
+      if (!this.effectObject.activeSelf) {
+        TaldevexSoundPlayer.Instance.StopLoopSound();
+      }
       DestroyImmediate(this.gameObject);
     }
   }

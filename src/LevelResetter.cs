@@ -17,12 +17,13 @@ public class LevelResetter : MonoBehaviour {
     if (this.resetTime>0) {
       this.timer+=Time.deltaTime;
       // Emission stops at endTime minus duration (3 s in that example). The timer restarts from 0
-      // at endTime.
+      // at endTime and the system plays again.
       if ((this.timer>=this.endTime-this.GetComponent<ParticleSystem>().duration) && this.GetComponent<ParticleSystem>().isPlaying) {
         this.GetComponent<ParticleSystem>().Stop();
       }
       if (this.timer>=this.endTime) {
         this.timer = 0;
+        this.GetComponent<ParticleSystem>().Play();
       }
     } else {
       if (GetComponent<ParticleSystem>().isPlaying) {

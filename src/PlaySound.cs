@@ -88,14 +88,15 @@ public class PlaySound : MonoBehaviour {
   }
 
   private void PlaySounds() {
-    // With playOneTime (the default), only the first call plays, until Reset clears played.
+    // With playOneTime (the default), only the first call that finds the player plays, until Reset
+    // clears played.
     if (!this.played) {
       if ((this.sounds.Length>0) && (ac)) {
         foreach (var item in sounds) {
           ac.PlaySound(item.name);
         }
       }
-      if (this.playOneTime) {
+      if (this.playOneTime && ac) {
         this.played = true;
       }
     }

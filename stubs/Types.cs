@@ -230,6 +230,10 @@ namespace UnityEngine {
       this.isPlaying = false;
     }
 
+    public void Play() {
+      this.isPlaying = true;
+    }
+
     public void Simulate(float t, bool withChildren, bool restart) {
       this.time += t;
     }

@@ -69,9 +69,9 @@ public class EffectTests : HostTest {
     fuse.Play();
     Frames(51);
     Assert.Equal(2, Played("boom"));
-    // The effect's first enable comes before the sound script's Start has found the player; the
-    // second plays, since Stop reset the script.
-    Assert.Equal(1, Played("scream"));
+    // Each blast plays the effect's sound once: the first from the script's Start, once it has found
+    // the player; the second on enable, since Stop reset the script.
+    Assert.Equal(2, Played("scream"));
   }
 
   private static PlaySound Sound(ParticleSystem particles, SoundPlayTime time, string clip) {

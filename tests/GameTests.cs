@@ -70,6 +70,10 @@ public class GameTests : HostTest {
     Assert.Equal("boom", player.oneShotSoundsSource.played.Last().name);
     Frames(20);
     Assert.False(fuse);
+    TaldevexGame.Instance.petards[0].GetComponent<Fuse3D>().timer = 8;
+    TaldevexGame.Instance.Throw();
+    Frames(51);
+    Assert.False(player.loopSoundSource.isPlaying);
   }
 
   [Fact]
@@ -92,6 +96,8 @@ public class GameTests : HostTest {
     Assert.Equal(0, TaldevexGame.Instance.Score);
     Assert.Equal(60, ship.towersHealth[1]);
     Scene.Hit(first.gameObject);
+    // A second contact of the same petard counts for nothing.
+    Object.FindObjectsOfType<Fuse3D>().Last().gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = first.gameObject });
     Assert.Equal(55, ship.towersHealth[0]);
     Assert.Equal(5, TaldevexGame.Instance.Score);
     while (first) {

@@ -96,9 +96,7 @@ public class PartsTests : HostTest {
     Assert.True(fountain.isPlaying);
     Frames(2);
     Assert.False(fountain.isPlaying);
-    Frames(31);
-    fountain.isPlaying = true;
-    Frames(26);
+    Frames(57);
     Assert.True(fountain.isPlaying);
     Assert.Equal(0, paused.time);
     Time.timeScale = 0;
