@@ -197,7 +197,7 @@ namespace UnityEngine {
 
     public static bool isLoadingLevel => SceneManagement.SceneManager.loading != null;
 
-    public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
+    public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.loading = new AsyncOperation();
 
     public static void OpenURL(string url) {
       openedURL = url;
@@ -258,10 +258,6 @@ namespace UnityEngine.SceneManagement {
   /// <summary>A load takes one second of unscaled time; then the scene's objects go, but those kept by DontDestroyOnLoad.</summary>
   public static class SceneManager {
     internal static AsyncOperation loading;
-
-    public static AsyncOperation LoadSceneAsync(string sceneName) {
-      return loading = new AsyncOperation();
-    }
 
     internal static void Advance() {
       if (loading != null && (loading.left -= Time.unscaledDeltaTime) <= 0) {
