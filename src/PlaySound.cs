@@ -12,8 +12,8 @@ public class PlaySound : MonoBehaviour {
   private bool canPlay = true;
   private bool played;
   private bool soundPlayed;
-  private int _numberOfParticles = 0;
-  private int prevPartCnt;
+  private int lastParticleCount = 0;
+  private int particleCount;
   private float timer;
   private float durationTimer;
   public bool durationPlayed;
@@ -49,21 +49,21 @@ public class PlaySound : MonoBehaviour {
   void Update() {
     if (this.canPlay) {
       if (this.soundPlayTime== SoundPlayTime.Spawn) {
-        prevPartCnt = GetComponent<ParticleSystem>().particleCount;
+        particleCount = GetComponent<ParticleSystem>().particleCount;
         // In Spawn mode sounds play when the particle count rises above last frame's count. In
         // Death mode they play when it falls.
-        if (prevPartCnt > _numberOfParticles) {
+        if (particleCount > lastParticleCount) {
           PlaySounds();
         }
-        _numberOfParticles = prevPartCnt;
+        lastParticleCount = particleCount;
       }
 
       if (this.soundPlayTime== SoundPlayTime.Death) {
-        prevPartCnt = GetComponent<ParticleSystem>().particleCount;
-        if (prevPartCnt < _numberOfParticles) {
+        particleCount = GetComponent<ParticleSystem>().particleCount;
+        if (particleCount < lastParticleCount) {
           PlaySounds();
         }
-        _numberOfParticles = prevPartCnt;
+        lastParticleCount = particleCount;
       }
 
       // ByTime repeats only while particles are alive. Once durationTimer runs out, durationPlayed
