@@ -101,7 +101,7 @@ public class Fuse3D : MonoBehaviour {
       // collider found on the target layers must carry a PickUpItem.
       var objs = Physics.SphereCastAll(this.transform.position, this.sphereRadius, this.transform.forward, this.sphereRadius, target);
       foreach (var item in objs) {
-        item.collider.gameObject.GetComponent<PickUpItem>().StartCarut();
+        item.collider.gameObject.GetComponent<PickUpItem>().StartBoom();
       }
     }
     TaldevexSoundPlayer.Instance.PlaySound(this.effectSound.name);

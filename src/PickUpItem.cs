@@ -29,7 +29,7 @@ public class PickUpItem : MonoBehaviour {
     }
   }
 
-  public void StartCarut()
+  public void StartBoom()
   {
     StartCoroutine(this.Boom());
   }
