@@ -160,7 +160,7 @@ namespace UnityEngine {
   public class AudioClip : Object {
   }
 
-  /// <summary>Keeps what it has played in played, for the host to see.</summary>
+  /// <summary>Keeps its one-shots in played, for the host to see.</summary>
   public class AudioSource : Component {
     public AudioClip clip;
     public bool loop;
@@ -174,7 +174,6 @@ namespace UnityEngine {
 
     public void Play() {
       this.isPlaying = true;
-      this.played.Add(this.clip);
     }
 
     public void Stop() {
